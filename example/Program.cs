@@ -123,7 +123,7 @@ public class Level
 /// </summary>
 public static class Program
 {
-    public const float FrameLength = 0.02f;
+    private const float FrameLength = 0.02f;
 
     private static readonly Dictionary<string, KeyCode> keys = new Dictionary<string, KeyCode>
     {
