@@ -34,7 +34,7 @@ namespace UnityEngine
 
         public static bool operator !=(Object a, Object b) => !(a == b);
 
-        public override bool Equals(object other) => this == other as Object;
+        public override bool Equals(object other) => (other == null || other is Object) && this == other as Object;
 
         public override int GetHashCode() => base.GetHashCode();
     }
