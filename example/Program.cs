@@ -99,13 +99,15 @@ public class Level
                 line += ", parent " + o.transform.parent.gameObject.name;
             }
             line += ", tag " + o.tag + (o.activeSelf ? "" : ", inactive");
-            if (o.GetComponent<Light>() != null)
+            Light light = o.GetComponent<Light>();
+            if (light != null)
             {
-                line += ", light " + o.GetComponent<Light>().color;
+                line += ", light " + light.color;
             }
-            if (o.GetComponent<Renderer>() != null)
+            Renderer renderer = o.GetComponent<Renderer>();
+            if (renderer != null)
             {
-                line += ", material " + o.GetComponent<Renderer>().material.color;
+                line += ", material " + renderer.material.color;
             }
             MonoBehaviour[] scripts = o.GetComponents<MonoBehaviour>();
             if (scripts.Length > 0)
