@@ -20,7 +20,7 @@ public class DiscoLighting : MonoBehaviour
 
     public Light mainLight;
 
-    private float currentColor;
+    private float elapsedTime;
 
     // Start is called before the first frame update
     void Start()
@@ -32,25 +32,25 @@ public class DiscoLighting : MonoBehaviour
     void Update()
     {
         // Accumulated seconds; with 0.25 s steps the full cycle is 1.25 s before the reset.
-        currentColor += Time.deltaTime;
+        elapsedTime += Time.deltaTime;
 
-        if (currentColor < changeInterval)
+        if (elapsedTime < changeInterval)
         {
             mainLight.color = color0;
         }
-        else if (currentColor < changeInterval * 2)
+        else if (elapsedTime < changeInterval * 2)
         {
             mainLight.color = color1;
         }
-        else if (currentColor < changeInterval * 3)
+        else if (elapsedTime < changeInterval * 3)
         {
             mainLight.color = color2;
         }
-        else if (currentColor < changeInterval * 4)
+        else if (elapsedTime < changeInterval * 4)
         {
             mainLight.color = color3;
         }
-        else if (currentColor < changeInterval * 5)
+        else if (elapsedTime < changeInterval * 5)
         {
             mainLight.color = color4;
         }
@@ -58,7 +58,7 @@ public class DiscoLighting : MonoBehaviour
         {
             // The frame that resets keeps the last colour, so the cycle restarts on the next
             // frame.
-            currentColor = 0;
+            elapsedTime = 0;
         }
     }
 }

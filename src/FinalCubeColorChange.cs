@@ -19,7 +19,7 @@ public class FinalCubeColorChange : MonoBehaviour
 
     private Material cubeMaterial;
 
-    private float currentColor;
+    private float elapsedTime;
 
     // Start is called before the first frame update
     void Start()
@@ -32,32 +32,32 @@ public class FinalCubeColorChange : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        currentColor += Time.deltaTime;
+        elapsedTime += Time.deltaTime;
 
-        if (currentColor < changeInterval)
+        if (elapsedTime < changeInterval)
         {
             cubeMaterial.color = color0;
         }
-        else if (currentColor < changeInterval * 2)
+        else if (elapsedTime < changeInterval * 2)
         {
             cubeMaterial.color = color1;
         }
-        else if (currentColor < changeInterval * 3)
+        else if (elapsedTime < changeInterval * 3)
         {
             cubeMaterial.color = color2;
         }
-        else if (currentColor < changeInterval * 4)
+        else if (elapsedTime < changeInterval * 4)
         {
             cubeMaterial.color = color3;
         }
-        else if (currentColor < changeInterval * 5)
+        else if (elapsedTime < changeInterval * 5)
         {
             cubeMaterial.color = color4;
         }
         else
         {
             // Reset frame sets no colour; color0 returns on the next frame.
-            currentColor = 0;
+            elapsedTime = 0;
         }
     }
 }

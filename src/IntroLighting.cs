@@ -18,7 +18,7 @@ public class IntroLighting : MonoBehaviour
 
     private float changeInterval = 0.25f;
 
-    private float currentColor;
+    private float elapsedTime;
 
     public Light mainLight;
 
@@ -36,49 +36,49 @@ public class IntroLighting : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        currentColor += Time.deltaTime;
+        elapsedTime += Time.deltaTime;
 
-        if (currentColor < changeInterval)
+        if (elapsedTime < changeInterval)
         {
             mainLight.color = color0;
         }
-        else if (currentColor < changeInterval * 2)
+        else if (elapsedTime < changeInterval * 2)
         {
             mainLight.color = color1;
         }
-        else if (currentColor < changeInterval * 3)
+        else if (elapsedTime < changeInterval * 3)
         {
             mainLight.color = color2;
         }
-        else if (currentColor < changeInterval * 4)
+        else if (elapsedTime < changeInterval * 4)
         {
             mainLight.color = color3;
         }
-        else if (currentColor < changeInterval * 5)
+        else if (elapsedTime < changeInterval * 5)
         {
             mainLight.color = color4;
         }
-        else if (currentColor < changeInterval * 6)
+        else if (elapsedTime < changeInterval * 6)
         {
             mainLight.color = color0;
         }
-        else if (currentColor < changeInterval * 7)
+        else if (elapsedTime < changeInterval * 7)
         {
             mainLight.color = color1;
         }
-        else if (currentColor < changeInterval * 8)
+        else if (elapsedTime < changeInterval * 8)
         {
             mainLight.color = color2;
         }
-        else if (currentColor < changeInterval * 9)
+        else if (elapsedTime < changeInterval * 9)
         {
             mainLight.color = color3;
         }
-        else if (currentColor < changeInterval * 10)
+        else if (elapsedTime < changeInterval * 10)
         {
             mainLight.color = color4;
         }
-        else if ( currentColor > changeInterval * 10)
+        else if ( elapsedTime > changeInterval * 10)
         {
             // Destroys only this component; the Light keeps the last colour it was given.
             Destroy(this);
