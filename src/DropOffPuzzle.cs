@@ -157,15 +157,15 @@ public class DropOffPuzzle : MonoBehaviour
     /// </summary>
     private void DestroyObjectsForCompletion()
     {
-        foreach (GameObject gameObject in objectsToDestroyOnCompletion)
+        foreach (GameObject objectToDestroy in objectsToDestroyOnCompletion)
         {
-            Destroy(gameObject);
+            Destroy(objectToDestroy);
         }
         if (extraObjectsToDelete != null)
         {
-            foreach (GameObject gameObject in extraObjectsToDelete)
+            foreach (GameObject objectToDestroy in extraObjectsToDelete)
             {
-                Destroy(gameObject);
+                Destroy(objectToDestroy);
             }
         }
     }
