@@ -87,8 +87,7 @@ public class DropOffPuzzle : MonoBehaviour
 
                     // Box bounds are read each time, since carried boxes may have moved or
                     // rotated.
-                    Bounds solutionBounds = box.GetComponent<Renderer>().bounds;
-                    Vector3 solutionBoxSize = solutionBounds.size;
+                    Vector3 solutionBoxSize = box.GetComponent<Renderer>().bounds.size;
                     solutionLeft = box.transform.position.x - solutionBoxSize.x / 2;
                     solutionRight = box.transform.position.x + solutionBoxSize.x / 2;
                     solutionTop = box.transform.position.z - solutionBoxSize.z / 2;

@@ -113,8 +113,7 @@ public class playerMovementScript : MonoBehaviour
         if (playerRigidbody.velocity.magnitude > maxSpeed)
         {
             // Keeps direction but scales speed down, e.g. speed 20 becomes 15.
-            Vector3 clampedVelocity = playerRigidbody.velocity.normalized * maxSpeed;
-            playerRigidbody.velocity = clampedVelocity;
+            playerRigidbody.velocity = playerRigidbody.velocity.normalized * maxSpeed;
         }
     }
 }
